@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class LevelExit : MonoBehaviour {
+
+    public Animation chest;
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+
+    private void OnTriggerEnter(Collider other)
+    {
+        
+        if (other.gameObject.CompareTag("Player"))
+        {
+            chest.GetComponent<Animation>().Play("open");
+            GameController.Instance.GameOver(true);
+        }
+    }
+}
