@@ -28,7 +28,7 @@ namespace UnityEngine
             else if (!go.destroyed)
             {
                 go.transform.children.ToList().ForEach(c => Destroy(c.gameObject));
-                Engine.Tell(go, "OnDisable", b => b.awoken && Engine.Live(b));
+                Engine.Tell(go, "OnDisable");
                 go.transform.parent = null;
                 go.destroyed = true;
                 Engine.all.Remove(go);
@@ -223,9 +223,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void Tell(GameObject go, string message, Func<MonoBehaviour, bool> when, object arg = null)
+        internal static void Tell(GameObject go, string message, object arg = null)
         {
-            foreach (var b in go.components.OfType<MonoBehaviour>().ToList().Where(when))
+            foreach (var b in go.components.OfType<MonoBehaviour>().ToList().Where(b => b.awoken && Live(b)))
             {
                 b.Send(message, arg);
             }
@@ -257,8 +257,8 @@ namespace UnityEngine
                 .Where(p => (p.a.isTrigger || p.b.isTrigger) && Vector3.Distance(p.a.transform.position, p.b.transform.position) < p.a.radius + p.b.radius).ToHashSet();
             foreach (var (a, b) in now.Except(touching))
             {
-                Tell(a.gameObject, "OnTriggerEnter", _ => a.gameObject.activeInHierarchy, b);
-                Tell(b.gameObject, "OnTriggerEnter", _ => b.gameObject.activeInHierarchy, a);
+                Tell(a.gameObject, "OnTriggerEnter", b);
+                Tell(b.gameObject, "OnTriggerEnter", a);
             }
             touching = now;
             foreach (var ps in Each<ParticleSystem>().Where(p => p.isPlaying))
@@ -266,7 +266,7 @@ namespace UnityEngine
                 Vector3 from = ps.transform.position, dir = ps.transform.forward;
                 foreach (var c in colliders.Where(c => c.gameObject.activeInHierarchy && c.Reached(from, dir, ParticleSystem.reach)))
                 {
-                    Tell(ps.gameObject, "OnParticleCollision", _ => true, c.gameObject);
+                    Tell(ps.gameObject, "OnParticleCollision", c.gameObject);
                 }
             }
             var cam = Camera.main;
@@ -276,7 +276,7 @@ namespace UnityEngine
                 if (seen != r.seen)
                 {
                     r.seen = seen;
-                    Tell(r.gameObject, seen ? "OnBecameVisible" : "OnBecameInvisible", Live);
+                    Tell(r.gameObject, seen ? "OnBecameVisible" : "OnBecameInvisible");
                 }
             }
             foreach (var timer in timers.Where(t => t.due <= Time.time).ToList())
