@@ -21,7 +21,7 @@ public class GameController : MonoBehaviour
         if (isWin)
         {
             int level = PlayerPrefs.GetInt("level", 0);
-            if (PlayerPrefs.GetInt("completed", 60) < level + 1)
+            if (PlayerPrefs.GetInt("completed", 0) < level + 1)
             {
                 PlayerPrefs.SetInt("completed", level + 1);
             }

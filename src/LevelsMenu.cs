@@ -27,7 +27,7 @@ public class LevelsMenu : BaseMenu
     void CreateButtons()
     {
         buttons = new List<LevelButton>();
-        int completedLevels = PlayerPrefs.GetInt("completed", 60);
+        int completedLevels = PlayerPrefs.GetInt("completed", 0);
         for (var b = 0; b < levelsCount; b++)
         {
             GameObject button = Instantiate(buttonPrefab);

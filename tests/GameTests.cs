@@ -51,7 +51,7 @@ public class GameTests
     [Fact]
     public void MainMenuOpensLevelsAndExits()
     {
-        Assert.Contains("sound Click play\nscene 0\nmenu LevelsMenu: Back 1 2", Play("tap Play", "wait 0.3", "look"));
+        Assert.Contains("sound Click play\nscene 0\nmenu LevelsMenu: Back 1 (locked)", Play("tap Play", "wait 0.3", "look"));
         Assert.EndsWith("sound Click play\n", Play("tap Exit", "look"));
     }
 
@@ -79,10 +79,10 @@ public class GameTests
     [Fact]
     public void LevelListOpensLevelsAndGoesBack()
     {
-        var o = Play("tap Play", "wait 0.3", "look", "tap 7", "wait 0.3", "look", "tap Back", "wait 0.3", "tap Back", "wait 0.3", "look");
-        Assert.Contains(" 40" + string.Concat(Enumerable.Repeat(" (locked)", 10)) + "\n", o);
-        Assert.Contains("menu CharactersMenu: Buy Female Back\nprefs level=6", o);
-        Assert.Contains("menu MainMenu: Play Options Exit\nprefs level=6", o);
+        var o = Play("tap Play", "wait 0.3", "look", "tap 1", "wait 0.3", "look", "tap Back", "wait 0.3", "tap Back", "wait 0.3", "look");
+        Assert.Contains("Back 1" + string.Concat(Enumerable.Repeat(" (locked)", 49)) + "\n", o);
+        Assert.Contains("menu CharactersMenu: Buy Female Back\nprefs level=0", o);
+        Assert.Contains("menu MainMenu: Play Options Exit\nprefs level=0", o);
     }
 
     [Fact]
@@ -147,7 +147,6 @@ public class GameTests
     [Fact]
     public void ExitOpensTheChestAndWins()
     {
-        PlayerPrefs.SetInt("completed", 0);
         var o = Play(ToLevel, "walk 0 -1", "wait 4", "look", Check(() => Get<Animation>("Chest").IsPlaying("open")), "wait 3", "look");
         Assert.Contains("sound Win play\nscene 1\n", o);
         Assert.Contains("completed=1 level=0", o);
