@@ -43,8 +43,7 @@ public class HUDFPS : MonoBehaviour
         {
             // display two fractional digits (f2 format)
             float fps = accum / frames;
-            string format = string.Format("{0:F2} FPS", fps);
-            text.text = format;
+            text.text = string.Format("{0:F2} FPS", fps);
 
             timeleft = updateInterval;
             accum = 0.0F;
