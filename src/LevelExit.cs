@@ -15,7 +15,7 @@ public class LevelExit : MonoBehaviour {
         
         if (other.gameObject.CompareTag("Player"))
         {
-            chest.GetComponent<Animation>().Play("open");
+            chest.Play("open");
             GameController.Instance.GameOver(true);
         }
     }
